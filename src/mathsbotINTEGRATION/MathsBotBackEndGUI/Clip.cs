@@ -1,0 +1,42 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+
+namespace mathsbot
+{
+    internal static class Clip
+    {
+        /// <summary>
+        /// The main entry point for the application.
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            string getPath;
+            getPath = getPath = Directory.GetCurrentDirectory()+"\\";
+                if (Directory.GetCurrentDirectory().Contains("mathsbotGUI"))
+                {
+                 getPath = Directory.GetCurrentDirectory() + "\\";   
+                } else {
+                    getPath = Directory.GetCurrentDirectory() + "\\mathsbotGUI\\";
+                }
+            
+
+            if (File.Exists(getPath+"ans.txt")) {
+                string[] result = File.ReadAllLines(getPath + "ans.txt");
+                try
+                {
+                    Clipboard.SetText(result[0]);
+                } catch (Exception)
+                {
+
+                }
+                
+            } else
+            {
+                File.Create(getPath + "ans.txt");
+            }
+
+        }
+    }
+}
