@@ -13,12 +13,12 @@ namespace mathsbot
         static void Main()
         {
             string getPath;
-            getPath = getPath = Directory.GetCurrentDirectory()+"\\";
+            getPath = getPath = Directory.GetCurrentDirectory()+Path.DirectorySeparatorChar;
                 if (Directory.GetCurrentDirectory().Contains("mathsbotGUI"))
                 {
-                 getPath = Directory.GetCurrentDirectory() + "\\";   
+                 getPath = Directory.GetCurrentDirectory() + Path.DirectorySeparatorChar;   
                 } else {
-                    getPath = Directory.GetCurrentDirectory() + "\\mathsbotGUI\\";
+                    getPath = Path.Combine(Directory.GetCurrentDirectory(), "mathsbotGUI") + Path.DirectorySeparatorChar;
                 }
             
 
