@@ -86,7 +86,7 @@ namespace copy
                         }
                         if (File.Exists(copyf_list[i].copyfrom))
                         {
-                            File.Copy(copyf_list[i].copyfrom, copyf_list[i].copyto, true);
+                            File.Copy(copyf_list[i].copyfrom, Directory.Exists(copyf_list[i].copyto) ? Path.Combine(copyf_list[i].copyto, Path.GetFileName(copyf_list[i].copyfrom)) : copyf_list[i].copyto, true);
                         }
                         if (Directory.Exists(copyf_list[i].copyfrom))
                         {
