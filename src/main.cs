@@ -26,7 +26,7 @@ namespace copy
         static extern bool SetConsoleMode(IntPtr hConsoleHandle, uint dwMode);
         static void Main(string[] args)
         {
-            Program.Go(); MainAsync(args).GetAwaiter().GetResult();
+            Program.DisableQuickEdit(); MainAsync(args).GetAwaiter().GetResult();
         }
         private static async Task MainAsync(string[] args)
         {
@@ -190,7 +190,7 @@ namespace copy
             }
             return ret;
         }
-        internal static bool Go()
+        internal static bool DisableQuickEdit()
         {
             IntPtr ptr = GetStdHandle(STD_INPUT_HANDLE);
             uint mode;
