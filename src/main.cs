@@ -92,9 +92,9 @@ namespace copy
                         {
                             if (Directory.Exists(copyf_list[i].copyto))
                             {
-                                int _x1 = copyf_list[i].copyfrom.LastIndexOf(Path.DirectorySeparatorChar);
-                                string c1 = copyf_list[i].copyfrom.Substring(_x1 + 1, copyf_list[i].copyfrom.Length - _x1 - 1);
-                                string new_folder = copyf_list[i].copyto + Path.DirectorySeparatorChar + c1;
+                                int last_separator = copyf_list[i].copyfrom.LastIndexOf(Path.DirectorySeparatorChar);
+                                string folder_name = copyf_list[i].copyfrom.Substring(last_separator + 1, copyf_list[i].copyfrom.Length - last_separator - 1);
+                                string new_folder = copyf_list[i].copyto + Path.DirectorySeparatorChar + folder_name;
                                 new_folder = new_folder.Replace(@"\\", "\\");
                                 if (Directory.Exists(new_folder) == false)
                                 {
