@@ -30,7 +30,6 @@ namespace copy
         }
         private static async Task MainAsync(string[] args)
         {
-            string current_folder=Directory.GetCurrentDirectory();
             Console.WriteLine("Copy files/folders: v1.6");
             string copy_config_txt = "";
             using (StreamReader sr = new StreamReader("copy_config.txt"))
@@ -136,7 +135,7 @@ namespace copy
         private static bool check_is_folder(string path)
         {
             var filename = Path.GetFileName(path);
-            var _folder = Path.GetDirectoryName(path); ;
+            var _folder = Path.GetDirectoryName(path);
             //check is file
             if (File.Exists(path))
             {
@@ -157,7 +156,6 @@ namespace copy
             content = content.Replace("\r\n\r\n", "\r\n");
             Regex reg;
             string p;
-            string bak_content = content;
             content = content.Replace("[copyfolder]", "[copy]");
             string[] a = Regex.Split(content, @"\[copy\]");
             for (int i = 0; i < a.Length; i++)
