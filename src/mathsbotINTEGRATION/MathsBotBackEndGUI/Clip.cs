@@ -13,7 +13,7 @@ namespace mathsbot
         static void Main()
         {
             string getPath;
-            getPath = getPath = Directory.GetCurrentDirectory()+Path.DirectorySeparatorChar;
+            getPath = Directory.GetCurrentDirectory()+Path.DirectorySeparatorChar;
                 if (Directory.GetCurrentDirectory().Contains("mathsbotGUI"))
                 {
                  getPath = Directory.GetCurrentDirectory() + Path.DirectorySeparatorChar;   
